@@ -1,0 +1,8 @@
+namespace PolpenBase.Models
+{
+    public enum InstallationStates
+    {
+        None,
+        Installed
+    }
+}
