@@ -185,7 +185,9 @@ namespace MagoWebInstaller.Tests
             var message = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(dialog);
             Answered.Add($"{formType}: {message ?? dialog.Text}");
             fill?.Invoke(dialog);
-            AllControls(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
+            // Clicked once this tick is over, so that a message box the click opens gets its own ticks.
+            var target = AllControls(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == button);
+            dialog.BeginInvoke(new Action(target.PerformClick));
         }
 
         private static IEnumerable<Control> AllControls(Control control)
