@@ -28,11 +28,11 @@ namespace MagoWebInstaller.Tests
         protected readonly string Temp = Path.Combine(Root, Guid.NewGuid().ToString("N"));
         protected readonly List<string> Answered = new List<string>();
         protected MagoWebManagerForm Form;
+        internal static readonly string Stubs = Path.GetFullPath(Path.Combine(SourceFolder(), "..", "..", "stubs"));
 
         static WindowTest()
         {
-            var stubs = Path.GetFullPath(Path.Combine(SourceFolder(), "..", "..", "stubs"));
-            Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+            Environment.SetEnvironmentVariable("PATH", Stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
         }
 
