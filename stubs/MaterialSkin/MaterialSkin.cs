@@ -103,6 +103,22 @@ namespace MaterialSkin.Controls
             get => Image;
             set => Image = value;
         }
+
+        /// <summary>
+        /// Drawn flat, with the icon on the left and the text centred in the whole button, so that
+        /// short buttons show their text too.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs pevent)
+        {
+            pevent.Graphics.Clear(BackColor);
+            ControlPaint.DrawBorder(pevent.Graphics, ClientRectangle, SystemColors.ControlDark, ButtonBorderStyle.Solid);
+            if (Image != null)
+            {
+                pevent.Graphics.DrawImage(Image, 8, (Height - Image.Height) / 2);
+            }
+            TextRenderer.DrawText(pevent.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText,
+                TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+        }
     }
 
     public class MaterialSingleLineTextField : TextBox
