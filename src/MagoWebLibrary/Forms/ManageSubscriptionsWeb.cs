@@ -25,21 +25,21 @@ namespace MagoWebLibrary.Forms
             _subscriptions = AddRow("Subscriptions of " + ConsoleCredentialsManager.Credentials.AccountName,
                 new CheckedListBox { Name = "lstSubscriptions", Height = 200, CheckOnClick = true, DisplayMember = nameof(Subscription.Description) });
 
-            var chosen = (Find()?.Value ?? "").Split(',');
+            var chosen = (FindSubscriptionsParameter()?.Value ?? "").Split(',');
             foreach (var subscription in ConsoleCredentialsManager.Credentials.Subscriptions)
             {
                 _subscriptions.Items.Add(subscription, chosen.Contains(subscription.Key));
             }
         }
 
-        private MagoWebParameter Find()
+        private MagoWebParameter FindSubscriptionsParameter()
         {
             return _parameters.MagoWebParameters.Find(p => p.Name == SubscriptionsParameter);
         }
 
         protected override bool Accept()
         {
-            var parameter = Find();
+            var parameter = FindSubscriptionsParameter();
             if (parameter == null)
             {
                 parameter = new MagoWebParameter { Name = SubscriptionsParameter };
