@@ -10,9 +10,7 @@ namespace MaterialSkin
 {
     public enum MouseState
     {
-        HOVER,
-        DOWN,
-        OUT
+        HOVER
     }
 
     public class ColorScheme
