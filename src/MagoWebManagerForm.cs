@@ -224,10 +224,10 @@ namespace MagoWebInstaller
             var existingIndex = -1;
             for (var i = 0; i < cmbMagoEnvironment.Items.Count; i++)
             {
-                // Matched by EnvironmentName, ignoring case. With no match, the selection is left
-                // as it is.
+                // Matched by the saved Environment key, ignoring case. With no match, the selection
+                // is left as it is.
                 if (!(cmbMagoEnvironment.Items[i] is MagoEnvironment magoEnvironment)
-                    || string.Compare(magoEnvironment.EnvironmentName, currentMagoEnvironment, StringComparison.InvariantCultureIgnoreCase) != 0)
+                    || string.Compare(magoEnvironment.Environment, currentMagoEnvironment, StringComparison.InvariantCultureIgnoreCase) != 0)
                 {
                     continue;
                 }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using GitPolpenLibrary.Managers;
+using PolpenBase.Models;
 using Xunit;
 
 namespace MagoWebInstaller.Tests
@@ -78,17 +79,26 @@ namespace MagoWebInstaller.Tests
         [Fact]
         public void EnvironmentLoadsItsConsoleAndComesBack()
         {
-            Start();
-            Assert.Equal("http://127.0.0.1:5080", ConfigManager.ProvisioningUrl);
+            // A saved key that differs from the shown name is still found at the next start.
+            MagoEnvironments.Environments[1].Environment = "testing";
+            try
+            {
+                Start();
+                Assert.Equal("http://127.0.0.1:5080", ConfigManager.ProvisioningUrl);
 
-            Find<ComboBox>("cmbMagoEnvironment").SelectedIndex = 1;
-            Assert.Equal("http://127.0.0.1:5081", ConfigManager.ProvisioningUrl);
-            Close();
+                Find<ComboBox>("cmbMagoEnvironment").SelectedIndex = 1;
+                Assert.Equal("http://127.0.0.1:5081", ConfigManager.ProvisioningUrl);
+                Close();
 
-            ConfigManager.LoadSettings("Production");
-            Start();
-            Assert.Equal(1, Find<ComboBox>("cmbMagoEnvironment").SelectedIndex);
-            Assert.Equal("http://127.0.0.1:5081", ConfigManager.ProvisioningUrl);
+                ConfigManager.LoadSettings("Production");
+                Start();
+                Assert.Equal(1, Find<ComboBox>("cmbMagoEnvironment").SelectedIndex);
+                Assert.Equal("http://127.0.0.1:5081", ConfigManager.ProvisioningUrl);
+            }
+            finally
+            {
+                MagoEnvironments.Environments[1].Environment = "test";
+            }
         }
 
         [Fact]

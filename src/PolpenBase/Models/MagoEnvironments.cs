@@ -14,7 +14,7 @@ namespace PolpenBase.Models
         /// </summary>
         public string EnvironmentName { get; set; }
         /// <summary>
-        /// The key saved in the settings: the name in lower case.
+        /// The key saved in the settings.
         /// </summary>
         public string Environment { get; set; }
         public string ProvisioningUrl { get; set; }
