@@ -219,8 +219,6 @@ namespace MagoWebInstaller
         /// <param name="currentMagoEnvironment"></param>
         private void AssignMagoEnvironmentToCombo(string currentMagoEnvironment)
         {
-            var currentEnvironment = MagoEnvironments.GetEnvironment(SettingsManager.SettingsManagerInstance.LastMagoEnvironment.ToString());
-
             var existingIndex = -1;
             for (var i = 0; i < cmbMagoEnvironment.Items.Count; i++)
             {
@@ -1040,7 +1038,7 @@ namespace MagoWebInstaller
             // The Environment value is stored, while the settings are loaded by EnvironmentName.
             SettingsManager.SettingsManagerInstance.LastMagoEnvironment =
                 _lastMagoEnvironment = magoEnvironment.Environment;
-            ConfigManager.LoadSettings(magoEnvironment.EnvironmentName.ToString());
+            ConfigManager.LoadSettings(magoEnvironment.EnvironmentName);
         }
 
         private void btnHelp_Click(object sender, EventArgs e)
