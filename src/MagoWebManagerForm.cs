@@ -384,8 +384,8 @@ namespace MagoWebInstaller
             // Refreshes the Login/Logout text after credentials may have been entered.
             UpdateInterface(false);
 
-			var m = new ManageSubscriptionsWeb(_magoWebParameters, _magoWebConfiguration.WorkspaceFolder);
-            m.ShowDialog(this);
+			var subscriptionsForm = new ManageSubscriptionsWeb(_magoWebParameters, _magoWebConfiguration.WorkspaceFolder);
+            subscriptionsForm.ShowDialog(this);
         }
 
         private async Task<bool> VerifyDotnetEfPrerequisites()
